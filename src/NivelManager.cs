@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.Characters.ThirdPerson;
-using UnityStandardAssets.Utility;
 
 /**
  * Clase encargada de coordinar la implementación del nivel
