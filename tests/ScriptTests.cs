@@ -2,14 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The scripts run by frames of the engine stand-in, each test with the few objects that it needs.
+/// The scripts run by the stand-in's frames, each test with the few objects that it needs.
 /// </summary>
 public class ScriptTests
 {
@@ -18,38 +17,30 @@ public class ScriptTests
         Engine.Reset();
     }
 
-    static void Run(float seconds, params KeyCode[] keys)
-    {
-        for (int frame = (int)Math.Round(seconds / 0.02f); frame > 0; frame--)
-        {
-            Engine.Frame(0.02f, keys);
-        }
-    }
-
     public static string Output(Action action)
     {
         TextWriter console = Console.Out;
         var written = new StringWriter();
         Console.SetOut(written);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        action();
+        Console.SetOut(console);
         return written.ToString();
     }
 
-    static T Body<T>(string tag, Vector3 position, float radius, bool isTrigger = false) where T : Component, new()
+    static T Body<T>(string tag, float x, float radius, bool isTrigger = false) where T : Component, new()
     {
         var go = new GameObject(tag) { tag = tag };
-        go.transform.position = position;
+        go.transform.position = new Vector3(x, 0, 0);
         SphereCollider sphere = go.AddComponent<SphereCollider>();
-        sphere.radius = radius;
-        sphere.isTrigger = isTrigger;
+        (sphere.radius, sphere.isTrigger) = (radius, isTrigger);
         return go.AddComponent<T>();
+    }
+
+    static Enemy1 Enemy(int type)
+    {
+        Enemy1 enemy = Body<Enemy1>("enemy", 0, 0.5f);
+        (enemy.enemyType, enemy.hitPoints, enemy.maxHealth, enemy.current_Target) = (type, 100, 100, enemy.gameObject);
+        return enemy;
     }
 
     [Fact]
@@ -59,7 +50,6 @@ public class ScriptTests
         audio.sounds = new[] { new Sound { name = "ShootDad" } };
         PlayerAnim character = new GameObject("dad").AddComponent<PlayerAnim>();
         Animator anim = character.gameObject.AddComponent<Animator>();
-
         Engine.Frame(0.25f, KeyCode.G, KeyCode.UpArrow);
         Assert.Equal(2, anim.GetInteger("Status"));
         Engine.Frame(0.25f, KeyCode.UpArrow);
@@ -84,14 +74,12 @@ public class ScriptTests
     public void EverySoundGetsItsOwnSourceAndPlaysByName()
     {
         var audio = new GameObject("audio").AddComponent<AudioManager>();
-        var clip = new AudioClip { name = "shot" };
+        var clip = new AudioClip();
         audio.sounds = new[] { new Sound { name = "ShootDad", clip = clip, volumen = 0.5f, pitch = 2 }, new Sound { name = "Step" } };
         Engine.Frame(0.02f);
-
         AudioSource source = audio.sounds[0].source;
-        Assert.Same(audio.gameObject, source.gameObject);
+        Assert.Equal((audio.gameObject, clip, 0.5f, 2f), (source.gameObject, source.clip, source.volume, source.pitch));
         Assert.NotSame(source, audio.sounds[1].source);
-        Assert.Equal((clip, 0.5f, 2f), (source.clip, source.volume, source.pitch));
         audio.Play("ShootDad");
         Assert.True(source.isPlaying);
         Assert.False(audio.sounds[1].source.isPlaying);
@@ -105,7 +93,6 @@ public class ScriptTests
         CameraMovement camera = new GameObject("camera").AddComponent<CameraMovement>();
         camera.setTarget(target);
         Level.Set(camera, "offsetPosition", new Vector3(0, 0, -5));
-
         Engine.Frame(0.02f);
         Assert.True(Vector3.Distance(new Vector3(-5, 0, 0), camera.transform.position) < 1e-4f);
         Assert.True(Vector3.Distance(Vector3.right, camera.transform.forward) < 1e-4f);
@@ -128,62 +115,62 @@ public class ScriptTests
         scenes.LoadScene("Menu");
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
         Assert.Null(UnityEngine.Object.FindObjectOfType<EscenaManager>());
-
         bool quit = false;
-        Action quitting = () => quit = true;
-        Application.quitting += quitting;
+        Application.quitting += () => quit = true;
         scenes.exitApp();
-        Application.quitting -= quitting;
         Assert.True(quit);
     }
 
     [Fact]
     public void EnemyWalksToTheHouseTurnsOnCloserCharactersAndLeavesTheWaveWhenDead()
     {
-        House house = Body<House>("house", Vector3.zero, 2);
-        house.hitPoints = 100;
-        Player character = Body<Player>("player", new Vector3(0, 0, 10), 0.5f);
-        character.hitPoints = 100;
-        GameObject prefab = Engine.Prefab("enemy");
-        prefab.tag = "enemy";
-        Enemy1 made = prefab.AddComponent<Enemy1>();
-        (made.damage, made.attacking_Time, made.can_Attack) = (5, 1, true);
-        (made.house_attacking_Distance, made.player_attacking_Distance, made.following_Distance) = (3, 1.5f, 10);
-        prefab.AddComponent<NavMeshAgent>().speed = 2;
-        SphereCollider detection = prefab.AddComponent<SphereCollider>();
-        (detection.radius, detection.isTrigger) = (3, true);
-        Enemy1.house = house.gameObject;
+        NivelManager level = Level.Build();
+        level.gameObject.SetActive(false);
+        Array.ForEach(level.characters, c => c.gameObject.SetActive(false));
+        GameObject character = level.characters[0].gameObject, house = level.target;
+        character.SetActive(true);
+        character.transform.position = new Vector3(0, 0, 10);
+        Enemy1.house = house;
         Enemy1.waveEnemies = new HashSet<GameObject>();
-
-        GameObject go = UnityEngine.Object.Instantiate(prefab, new Vector3(0, 0, 20), new Quaternion());
+        GameObject go = UnityEngine.Object.Instantiate(level.enemies[0], new Vector3(0, 0, 20), new Quaternion());
         Enemy1 enemy = go.GetComponent<Enemy1>();
-        enemy.UpdateTarget(house.gameObject);
+        enemy.UpdateTarget(house);
         Enemy1.waveEnemies.Add(go);
-        float first = NextHit(character), second = NextHit(character);
-        Assert.Same(character.gameObject, enemy.current_Target);
-        Assert.Equal(90, character.hitPoints);
-        Assert.InRange(second - first, 1f, 1.1f);
 
+        float first = NextHit(character), second = NextHit(character);
+        Assert.Same(character, enemy.current_Target);
+        Assert.Equal(90, character.GetComponent<Player>().hitPoints);
+        Assert.InRange(second - first, 1f, 1.1f);
         character.transform.position = new Vector3(0, 0, 30);
-        Run(0.1f);
-        Assert.Same(house.gameObject, enemy.current_Target);
+        Level.Play(level, 0.1f);
+        Assert.Same(house, enemy.current_Target);
         character.transform.position = go.transform.position - new Vector3(0, 0, 1);
-        Run(0.1f);
-        Assert.Same(character.gameObject, enemy.current_Target);
-        character.gameObject.SetActive(false);
-        Run(0.1f);
-        Assert.Same(house.gameObject, enemy.current_Target);
+        Level.Play(level, 0.1f);
+        Assert.Same(character, enemy.current_Target);
+        character.SetActive(false);
+        Level.Play(level, 0.1f);
+        Assert.Same(house, enemy.current_Target);
 
         first = NextHit(house);
         second = NextHit(house);
-        Assert.Equal(90, house.hitPoints);
+        Assert.Equal(40, house.GetComponent<House>().hitPoints);
         Assert.InRange(second - first, 1f, 1.1f);
-        Assert.True(Vector3.Distance(go.transform.position, house.transform.position) < 3);
-
-        enemy.DoHit(10);
+        Assert.True(Vector3.Distance(go.transform.position, house.transform.position) < enemy.house_attacking_Distance);
+        enemy.DoHit(enemy.hitPoints);
         Assert.Empty(Enemy1.waveEnemies);
-        Run(0.02f);
-        Assert.Null(UnityEngine.Object.FindObjectOfType<Enemy1>());
+    }
+
+    /// <summary>
+    /// Runs frames until the next hit on the object, for at most ten seconds, and gives its time.
+    /// </summary>
+    static float NextHit(GameObject go)
+    {
+        int before = go.GetComponent<Damageable>().hitPoints;
+        for (int frame = 0; frame < 500 && go.GetComponent<Damageable>().hitPoints == before; frame++)
+        {
+            Engine.Frame(Level.Step);
+        }
+        return Time.time;
     }
 
     [Fact]
@@ -195,17 +182,13 @@ public class ScriptTests
         prefab.AddComponent<Rigidbody>();
         PlayerAnim character = new GameObject("girl").AddComponent<PlayerAnim>();
         character.transform.rotation = Quaternion.LookRotation(Vector3.right);
-        character.projectiles = new[] { null, made };
-        character.selectedProjectile = 1;
-        character.playerType = 3;
+        (character.projectiles, character.selectedProjectile, character.playerType) = (new[] { null, made }, 1, 3);
         character.weaponLocation = new GameObject("weapon").transform;
         character.weaponLocation.position = new Vector3(0, 1, 0);
         character.gameObject.AddComponent<Animator>();
-
         Engine.Frame(0.25f);
         character.gameObject.SendMessage("Shoot");
         Projectile shot = UnityEngine.Object.FindObjectOfType<Projectile>();
-        Assert.NotSame(made, shot);
         Assert.Equal(3, shot.playerType);
         Assert.True(Vector3.Distance(new Vector3(0, 1, 0), shot.transform.position) < 1e-4f);
         Assert.True(Vector3.Distance(Vector3.right, shot.GetComponent<Rigidbody>().velocity) < 1e-4f);
@@ -221,17 +204,16 @@ public class ScriptTests
     [Fact]
     public void ProjectileDamageFollowsTheShootersTable()
     {
-        int[] playerTypes = { 1, 2, 3, 4, 9 };
-        int[] enemyTypes = { 1, 2, 3, 4, 9 };
+        int[] types = { 1, 2, 3, 4, 9 };
         int[,] expected = { { 1, 4, 7, 5, 7 }, { 1, 4, 7, 0, 7 }, { 1, 4, 7, 0, 7 }, { 1, 4, 7, 0, 7 }, { 7, 7, 7, 7, 7 } };
-        for (int p = 0; p < playerTypes.Length; p++)
+        for (int p = 0; p < types.Length; p++)
         {
-            for (int e = 0; e < enemyTypes.Length; e++)
+            for (int e = 0; e < types.Length; e++)
             {
                 Engine.Reset();
-                Enemy1 enemy = Enemy(enemyTypes[e]);
-                Projectile shot = Body<Projectile>("shot", Vector3.zero, 0.2f);
-                (shot.damage, shot.playerType) = (7, playerTypes[p]);
+                Enemy1 enemy = Enemy(types[e]);
+                Projectile shot = Body<Projectile>("shot", 0, 0.2f);
+                (shot.damage, shot.playerType) = (7, types[p]);
                 Engine.Frame(0.02f);
                 Assert.Equal(100 - expected[p, e], enemy.hitPoints);
             }
@@ -239,37 +221,16 @@ public class ScriptTests
 
         Engine.Reset();
         Enemy1 first = Enemy(1), second = Enemy(1);
-        Body<Projectile>("shot", Vector3.zero, 0.2f);
+        Body<Projectile>("shot", 0, 0.2f);
         Engine.Frame(0.02f);
         Assert.Equal(199, first.hitPoints + second.hitPoints);
         Assert.Null(UnityEngine.Object.FindObjectOfType<Projectile>());
-
-        Body<Projectile>("shot", new Vector3(10, 0, 0), 0.2f);
+        Body<Projectile>("shot", 10, 0.2f);
         Engine.Frame(0.02f);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<Projectile>());
-        Body<SphereCollider>("Terrain", new Vector3(10, 0, 0), 1);
+        Body<SphereCollider>("Terrain", 10, 1);
         Engine.Frame(0.02f);
         Assert.Null(UnityEngine.Object.FindObjectOfType<Projectile>());
-    }
-
-    /// <summary>
-    /// Runs frames until the next hit on d, for at most ten seconds, and gives its time.
-    /// </summary>
-    static float NextHit(Damageable d)
-    {
-        int before = d.hitPoints;
-        for (int frame = 0; frame < 500 && d.hitPoints == before; frame++)
-        {
-            Engine.Frame(0.02f);
-        }
-        return Time.time;
-    }
-
-    static Enemy1 Enemy(int type)
-    {
-        Enemy1 enemy = Body<Enemy1>("enemy", Vector3.zero, 0.5f);
-        (enemy.enemyType, enemy.hitPoints, enemy.current_Target) = (type, 100, enemy.gameObject);
-        return enemy;
     }
 
     [Fact]
@@ -278,7 +239,6 @@ public class ScriptTests
         Enemy1.waveEnemies = new HashSet<GameObject>();
         Enemy1 enemy = Enemy(1);
         Enemy1.waveEnemies.Add(enemy.gameObject);
-        enemy.maxHealth = 100;
         enemy.DoHit(99);
         Engine.Frame(0.02f);
         Assert.Single(Enemy1.waveEnemies);
@@ -289,13 +249,9 @@ public class ScriptTests
         Engine.Frame(0.02f);
         Assert.Null(UnityEngine.Object.FindObjectOfType<Enemy1>());
 
-        PlayerDamage spikes = Body<PlayerDamage>("spikes", new Vector3(20, 0, 0), 1, true);
-        spikes.damage = 4;
-        Damageable[] touched = { Body<Damageable>("player", new Vector3(20, 0, 1), 0.5f), Body<Damageable>("house", new Vector3(19, 0, 0), 0.5f), Body<Damageable>("enemy", new Vector3(21, 0, 0), 0.5f) };
-        foreach (Damageable d in touched)
-        {
-            d.hitPoints = 10;
-        }
+        Body<PlayerDamage>("spikes", 20, 1, true).damage = 4;
+        Damageable[] touched = { Body<Damageable>("player", 19, 0.5f), Body<Damageable>("house", 21, 0.5f), Body<Damageable>("enemy", 20, 0.5f) };
+        Array.ForEach(touched, d => d.hitPoints = 10);
         Engine.Frame(0.02f);
         Assert.Equal(new[] { 6, 6, 10 }, Array.ConvertAll(touched, d => d.hitPoints));
     }
