@@ -37,7 +37,7 @@ public static class Level
         GameObject projectile = Engine.Prefab("projectile");
         Projectile shot = projectile.AddComponent<Projectile>();
         shot.damage = 10;
-        shot.speed = 1000;
+        shot.speed = 20;
         shot.maxTimeLive = 3;
         projectile.AddComponent<Rigidbody>();
         projectile.AddComponent<SphereCollider>().radius = 0.2f;

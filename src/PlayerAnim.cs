@@ -52,9 +52,9 @@ public class PlayerAnim : MonoBehaviour
         Projectile projInstance = Instantiate(projectile, weaponLocation.position, new Quaternion());
         // The projectile carries the shooter's playerType.
         projInstance.playerType = playerType;
-        // The push follows this character's facing, not the weapon's, and scales with the
-        // projectile's speed.
-        projInstance.GetComponent<Rigidbody>().AddForce(transform.forward * projInstance.speed);
+        // The push follows this character's facing, not the weapon's, and sets the projectile off
+        // at its speed.
+        projInstance.GetComponent<Rigidbody>().AddForce(transform.forward * projInstance.speed, ForceMode.VelocityChange);
     }
 
     IEnumerator Attack()

@@ -4,6 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
+public enum ForceMode
+{
+    Force,
+    VelocityChange
+}
+
 public class Rigidbody : Component
 {
     public const float fixedDeltaTime = 0.02f;
@@ -12,11 +18,11 @@ public class Rigidbody : Component
     public float mass = 1;
 
     /// <summary>
-    /// A force applied over one fixed step.
+    /// A force applied over one fixed step, or with VelocityChange a change of velocity at once.
     /// </summary>
-    public void AddForce(Vector3 force)
+    public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
     {
-        velocity += force * (fixedDeltaTime / mass);
+        velocity += mode == ForceMode.VelocityChange ? force : force * (fixedDeltaTime / mass);
     }
 }
 

@@ -191,7 +191,7 @@ public class ScriptTests
         Projectile shot = UnityEngine.Object.FindObjectOfType<Projectile>();
         Assert.Equal(3, shot.playerType);
         Assert.True(Vector3.Distance(new Vector3(0, 1, 0), shot.transform.position) < 1e-4f);
-        Assert.True(Vector3.Distance(Vector3.right, shot.GetComponent<Rigidbody>().velocity) < 1e-4f);
+        Assert.True(Vector3.Distance(Vector3.right * 50, shot.GetComponent<Rigidbody>().velocity) < 1e-4f);
         for (int frame = 0; frame < 4; frame++)
         {
             Engine.Frame(0.25f);
