@@ -47,8 +47,6 @@ public class Projectile : MonoBehaviour
         {
             
             Enemy1 enemyComp = other.gameObject.GetComponent<Enemy1>();
-            // The enemy type numbers in the multiplier tables match the ENEMY_TYPE constants, and
-            // player types match the PLAYER_TYPE constants.
             int realDamage = getRealDamage(enemyComp.enemyType,playerType);
 
             Debug.Log("Real damage:"+realDamage +" enemy:"+enemyComp.enemyType+" player: "+playerType);
@@ -70,14 +68,14 @@ public class Projectile : MonoBehaviour
      
         switch (playerType)
         {
-            case 1:
+            case PLAYER_TYPE_DAD:
                 return getDadRealDamage(enemyType);
-            case 2:
+            case PLAYER_TYPE_MOM:
                 return getMomRealDamage(enemyType);
-            case 3:
+            case PLAYER_TYPE_GIRL:
                return getGirlRealDamage(enemyType);
             
-            case 4:
+            case PLAYER_TYPE_KID:
                return getKidRealDamage(enemyType);
             
             default:
@@ -90,21 +88,21 @@ public class Projectile : MonoBehaviour
         // floors to 0 against type 1.
         switch (enemyType)
     {
-        case 1:
+        case ENEMY_TYPE_DISLIKE:
             return Mathf.FloorToInt(damage * 0.2f);
             //cuernos
             
-        case 2:
+        case ENEMY_TYPE_COCO:
             return Mathf.FloorToInt(damage * 0.6f);
             // olla
 
             
             
-        case 3:
+        case ENEMY_TYPE_CUENTAS:
             return Mathf.FloorToInt(damage * 1.0f);
             //cuentas
              
-        case 4:
+        case ENEMY_TYPE_LABIOS:
              return Mathf.FloorToInt(damage * 0.8f);
             //labios
              
@@ -116,21 +114,21 @@ public class Projectile : MonoBehaviour
    private int getMomRealDamage(int enemyType){
         switch (enemyType)
     {
-        case 1:
+        case ENEMY_TYPE_DISLIKE:
             return Mathf.FloorToInt(damage * 0.2f);
             //cuernos
             
-        case 2:
+        case ENEMY_TYPE_COCO:
             return Mathf.FloorToInt(damage * 0.6f);
             // olla
 
             
             
-        case 3:
+        case ENEMY_TYPE_CUENTAS:
             return Mathf.FloorToInt(damage * 1.0f);
             //cuentas
              
-        case 4:
+        case ENEMY_TYPE_LABIOS:
              // With damage 10 this deals 1, and anything below 10 deals 0.
              return Mathf.FloorToInt(damage * 0.1f);
             //labios
@@ -143,21 +141,21 @@ public class Projectile : MonoBehaviour
     private int getGirlRealDamage(int enemyType){
         switch (enemyType)
     {
-        case 1:
+        case ENEMY_TYPE_DISLIKE:
             return Mathf.FloorToInt(damage * 0.2f);
             //cuernos
             
-        case 2:
+        case ENEMY_TYPE_COCO:
             return Mathf.FloorToInt(damage * 0.6f);
             // olla
 
             
             
-        case 3:
+        case ENEMY_TYPE_CUENTAS:
             return Mathf.FloorToInt(damage * 1.0f);
             //cuentas
              
-        case 4:
+        case ENEMY_TYPE_LABIOS:
              return Mathf.FloorToInt(damage * 0.1f);
              
         default:
@@ -167,21 +165,21 @@ public class Projectile : MonoBehaviour
     private int getKidRealDamage(int enemyType){
         switch (enemyType)
     {
-        case 1:
+        case ENEMY_TYPE_DISLIKE:
             return Mathf.FloorToInt(damage * 0.2f);
             //cuernos
             
-        case 2:
+        case ENEMY_TYPE_COCO:
             return Mathf.FloorToInt(damage * 0.6f);
             // olla
 
             
             
-        case 3:
+        case ENEMY_TYPE_CUENTAS:
             return Mathf.FloorToInt(damage * 1.0f);
             //cuentas
              
-        case 4:
+        case ENEMY_TYPE_LABIOS:
              return Mathf.FloorToInt(damage * 0.1f);
             //labios
              
